@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Drives the host as a player would, with a PlayerPrefs file of the tests' own.
+public abstract class Game : IDisposable {
+	protected readonly StringWriter output = new StringWriter();
+
+	protected Game() {
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "meteoroids-test-prefs-" + Guid.NewGuid() + ".txt");
+		Engine.Out = output;
+		Host.Start(7);
+	}
+
+	public void Dispose() { File.Delete(PlayerPrefs.path); }
+
+	protected static void Run(params string[] commands) { foreach (string c in commands) Host.Run(c); }
+
+	// Clicks the centre of the control drawn last frame whose text holds these words.
+	protected static void Click(string words) {
+		GUI.Drawn d = GUI.drawn.Last(g => g.text.Contains(words));
+		Host.Run(string.Format("click {0} {1}", d.rect.x + d.rect.width / 2f, d.rect.y + d.rect.height / 2f));
+	}
+
+	protected static GlobalAccessor Global { get { return GlobalAccessor.Instance; } }
+}
