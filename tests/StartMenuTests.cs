@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,5 +16,15 @@ public class StartMenuTests : Game {
 		Assert.Contains("\"Continue\"", screen);
 		Assert.DoesNotContain("object Resource", screen);
 		Assert.DoesNotContain("object Worker", screen);
+	}
+
+	[Fact]
+	public void WithTheDomainCheckSetAStandaloneBuildOpensTheHostSiteAndQuits() {
+		Engine.Reset(7);
+		Levels.Register();
+		Global.checkDomain = true;
+		Engine.LoadLevel("start_menu");
+		Assert.Equal("OpenURL http://www.studio-site.example/\nQuit\n", output.ToString().Replace("\r", ""));
+		Assert.True(Engine.QuitRequested);
 	}
 }
