@@ -26,5 +26,19 @@ public abstract class Game : IDisposable {
 		Host.Run(string.Format("click {0} {1}", d.rect.x + d.rect.width / 2f, d.rect.y + d.rect.height / 2f));
 	}
 
+	// From the start menu through the first shop to the first wave (stage 1).
+	protected static void EnterGame() {
+		Run("wait 4");
+		Click("Play");
+		Run("wait 4");
+		Click("Continue");
+		Run("wait 4");
+		Assert.Equal("game_standalone", Application.loadedLevelName);
+	}
+
+	protected static int Named(string name) { return Engine.LiveObjects().Count(go => go.name == name); }
+
+	protected static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+
 	protected static GlobalAccessor Global { get { return GlobalAccessor.Instance; } }
 }
