@@ -5,12 +5,7 @@ using Xunit;
 public class FieldTests : Game {
 	[Fact]
 	public void AfterItsCyclesAndAnEmptySkyTheWaveEndsInTheShop() {
-		EnterGame();
-		Global._cycleTime = 1;
-		Run("wait 2.2");
-		Assert.NotEmpty(Tagged("Meteor"));
-		Run("wait 30");
-		Assert.Equal("interim_menu", Application.loadedLevelName);
+		FinishFirstWave();
 		Assert.Equal(1, Global.CurrentStage);
 	}
 

@@ -36,6 +36,16 @@ public abstract class Game : IDisposable {
 		Assert.Equal("game_standalone", Application.loadedLevelName);
 	}
 
+	// Plays the first wave out with one-second cycles, shooting nothing, into the stage-1 shop.
+	protected static void FinishFirstWave() {
+		EnterGame();
+		Global._cycleTime = 1;
+		Run("wait 2.2");
+		Assert.NotEmpty(Tagged("Meteor"));
+		Run("wait 30");
+		Assert.Equal("interim_menu", Application.loadedLevelName);
+	}
+
 	protected static int Named(string name) { return Engine.LiveObjects().Count(go => go.name == name); }
 
 	protected static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
