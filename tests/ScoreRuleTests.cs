@@ -10,7 +10,7 @@ public class ScoreRuleTests : Game {
 		scores = GameObject.FindGameObjectWithTag("ScoreController").GetComponent<ScoreController>();
 	}
 
-	static Transform Blast(string tag, int chain, float size, float distance) {
+	internal static Transform Blast(string tag, int chain, float size, float distance) {
 		GameObject go = new GameObject("Blast");
 		go.tag = tag;
 		Detonate d = go.AddComponent<Detonate>();
