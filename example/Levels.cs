@@ -136,7 +136,9 @@ public static class Levels {
 
 	static void InterimLevel() {
 		GameObject shop = new GameObject("Interim");
-		shop.AddComponent<AudioSource>().clip = new AudioClip("klaxon", 2f);
+		AudioSource klaxon = shop.AddComponent<AudioSource>();
+		klaxon.clip = new AudioClip("klaxon", 2f);
+		klaxon.loop = true;
 		GameObject warning = new GameObject("WarningLight");
 		warning.AddComponent<Light>().enabled = false;
 		shop.AddComponent<Interim>().warningLight = warning.transform;
