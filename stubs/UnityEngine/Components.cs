@@ -75,7 +75,7 @@ namespace UnityEngine {
 
 	// A perspective camera with a 60 degree vertical field of view and the screen's aspect.
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f;
+		const double FieldOfView = 60.0;
 
 		// The enabled camera tagged MainCamera; the newest where a level brings a second one.
 		public static Camera main {
@@ -90,7 +90,7 @@ namespace UnityEngine {
 		}
 		public static Camera mainCamera { get { return main; } }
 
-		float Focal { get { return Screen.height / 2f / (float)Math.Tan(fieldOfView * Math.PI / 360.0); } }
+		float Focal { get { return Screen.height / 2f / (float)Math.Tan(FieldOfView * Math.PI / 360.0); } }
 
 		// Pixels from the bottom-left corner; z is the depth in front of the camera.
 		public Vector3 WorldToScreenPoint(Vector3 position) {
