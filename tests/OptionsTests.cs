@@ -50,15 +50,16 @@ public class OptionsTests : Game {
 		Assert.Equal("interim", Music.clip.name);
 		Assert.True(Music.isPlaying);
 		Click("Play");
-		Run("wait 1");
+		Run("wait 0.5");
 		Assert.True(Global.Fading);
 		Assert.InRange(Music.volume, 0.6f, 0.7f);
-		Run("wait 3");
+		Run("wait 3.5");
 		Click("Continue");
 		Run("wait 6");
+		Assert.False(Global.Fading);
 		Assert.Equal("primary", Music.clip.name);
 		Assert.True(Music.isPlaying);
-		Assert.Equal(0f, Music.volume);
+		Assert.InRange(Music.volume, Global.CurrentMusicVolume - 0.05f, Global.CurrentMusicVolume);
 	}
 
 	[Fact]
