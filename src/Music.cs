@@ -22,7 +22,8 @@ public class Music : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if(GlobalAccessor.Instance.Fading){
+		// Muted music stays silent through a fade.
+		if(GlobalAccessor.Instance.Fading && !GlobalAccessor.Instance.MusicMuted){
 			// A non-positive timer scales by 1 + timer, so -0.25 plays at 75% of the music volume;
 			// a positive timer scales directly.
 			if(GlobalAccessor.Instance.FadingTimer <= 0)

@@ -79,7 +79,9 @@ public class Options : MonoBehaviour
 			if(BGMSliderValue/10 != GlobalAccessor.Instance.CurrentMusicVolume)
 			{
 				bgMusic.audio.volume = BGMSliderValue/10;
-				GlobalAccessor.Instance.CurrentMusicVolume = bgMusic.audio.volume;
+				// While muted the stored volume is kept for the unmute to restore.
+				if(!GlobalAccessor.Instance.MusicMuted)
+					GlobalAccessor.Instance.CurrentMusicVolume = bgMusic.audio.volume;
 			}
 			
 			// Sound Mixer Control
@@ -107,7 +109,8 @@ public class Options : MonoBehaviour
 			if(SoundSliderValue/10 != GlobalAccessor.Instance.CurrentGameVolume)
 			{
 				AudioListener.volume = SoundSliderValue/10;
-				GlobalAccessor.Instance.CurrentGameVolume = AudioListener.volume;
+				if(!GlobalAccessor.Instance.GameVolMuted)
+					GlobalAccessor.Instance.CurrentGameVolume = AudioListener.volume;
 			}					
 			
 			// Do Screenshot Toggle

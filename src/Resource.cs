@@ -59,7 +59,7 @@ public class Resource : MonoBehaviour {
 				// here.
 				if(_lstFire[i] == null)
 				{
-					_lstFire.Remove(_lstFire[i]);
+					_lstFire.RemoveAt(i--);
 				}
 			}
 			// Damage does not scale with fire count: any number above zero costs

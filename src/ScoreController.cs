@@ -93,21 +93,21 @@ public class ScoreController : MonoBehaviour
 				// A screenshot is taken only from the second well-timed award within one call.
 				if(curWellTimedCount > 1)
 				{
-					GlobalAccessor.Instance.CaptureScreenshot("WellTimed-" + string.Format("{0:MMddyyhhmmss}",System.DateTime.Now) + ".png");
+					GlobalAccessor.Instance.CaptureScreenshot("WellTimed-" + string.Format("{0:MMddyyHHmmss}",System.DateTime.Now) + ".png");
 				}
 				if(!_scoreObjects[i].processed)
 					GlobalAccessor.Instance.WellTimedTotal++;
 				GlobalAccessor.Instance.Score += curScore;
 				GlobalAccessor.Instance.Money += curScore;
 				// Multiple Hit - missile will flag this as already processed so it won't go through the process of getting a multi hit score again.
-				if(_scoreObjects[i].playerMissileDet && _scoreObjects[i].playerMissileDet == playerMissileDet)
+				if(!_scoreObjects[i].processed && _scoreObjects[i].playerMissileDet && _scoreObjects[i].playerMissileDet == playerMissileDet)
 				{
 					curScore = (int)System.Math.Floor(_scoreObjects[i].explosionSize * MULTI_HIT_MODIFIER * _scoreObjects[i].distanceModifier);
 					ScoreShout(_scoreObjects[i].position, "MultiHit! +" + curScore);	
 					curMultiHitCount++;
 					if(curMultiHitCount > 1)
 					{
-						GlobalAccessor.Instance.CaptureScreenshot("MultiHit-" + string.Format("{0:MMddyyhhmmss}",System.DateTime.Now) + ".png");
+						GlobalAccessor.Instance.CaptureScreenshot("MultiHit-" + string.Format("{0:MMddyyHHmmss}",System.DateTime.Now) + ".png");
 					}
 					if(!_scoreObjects[i].processed)
 						GlobalAccessor.Instance.MultiHitTotal++;
@@ -138,7 +138,7 @@ public class ScoreController : MonoBehaviour
 			curScore = (int)System.Math.Floor((meteoroidDet.GetComponent<Detonate>().ExplosionSize * meteoroidDet.GetComponent<Detonate>().OriginChain * meteoroidDet.GetComponent<Detonate>().DistanceModifier));
 			ScoreShout(meteoroidDet.position, "Chain Bonus! +" + curScore);
 			GlobalAccessor.Instance.ChainTotal++;
-			GlobalAccessor.Instance.CaptureScreenshot("Chain-" + string.Format("{0:MMddyyhhmmss}",System.DateTime.Now) + ".png");
+			GlobalAccessor.Instance.CaptureScreenshot("Chain-" + string.Format("{0:MMddyyHHmmss}",System.DateTime.Now) + ".png");
 			GlobalAccessor.Instance.Score += curScore;
 			GlobalAccessor.Instance.Money += curScore;
 			if(meteoroidDet.GetComponent<Detonate>().OriginChain > GlobalAccessor.Instance.ChainTop)

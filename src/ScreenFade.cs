@@ -20,7 +20,8 @@ public class ScreenFade : MonoBehaviour {
 	void OnGUI()
 	{
 		// If the texture's color is not what we want it to be, we should smoothly change it over to the new color
-		if(m_CurrentScreenOverlayColor != m_TargetScreenOverlayColor)
+		// OnGUI runs for several events a frame, so the fade moves on the repaint event alone.
+		if(Event.current.type == EventType.Repaint && m_CurrentScreenOverlayColor != m_TargetScreenOverlayColor)
 		{
 			
 			

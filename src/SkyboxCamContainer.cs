@@ -43,7 +43,7 @@ public class SkyboxCamContainer : MonoBehaviour {
 		// if skymats array is longer than 0 and were in the game, switch skymaterials
 		if ( chkLevel && Application.loadedLevelName == "game_standalone" && skyMats.Length > 0 ) {
             // Set skybox material.
-			RenderSettings.skybox = skyMats[(int)(Random.value*skyMats.Length)];
+			RenderSettings.skybox = skyMats[Random.Range(0, skyMats.Length)];
 			chkLevel = false;
         }
 

@@ -80,7 +80,7 @@ public class WorkerController : MonoBehaviour
 		if(!_alive) return;
 		
 		// Health has to go below zero, so exactly 0 still counts as alive.
-		if(_workerHealth < 0) DisableWorker();
+		if(_workerHealth < 0) { DisableWorker(); return; }
 		
 		// At most one threat is handled per frame. Every path returns or continues before the list
 		// is touched again, so the Remove below is the last list access this frame.

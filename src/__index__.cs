@@ -77,7 +77,7 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     }
     public void Update() {
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.S)) {
-            UnityEngine.Application.CaptureScreenshot("screenshot_" + string.Format("{0:MMddyyhhmmss}", (object)System.DateTime.Now) + ".png");
+            UnityEngine.Application.CaptureScreenshot("screenshot_" + string.Format("{0:MMddyyHHmmss}", (object)System.DateTime.Now) + ".png");
         }
     }
     /// <summary>

@@ -20,6 +20,14 @@ public class OptionsTests : Game {
 		Assert.Contains("sound BGMusic: interim at volume 0.5", Host.Screen());
 		Run(string.Format("click {0} {1}", sliders[1].rect.x + sliders[1].rect.width / 4f, sliders[1].rect.y + 5f));
 		Assert.Equal(0.25f, AudioListener.volume, 2);
+		Click("Music Mute");
+		Click("Game Mute");
+		Assert.Equal(0f, Music.volume);
+		Assert.Equal(0f, AudioListener.volume);
+		Click("Music Mute");
+		Click("Game Mute");
+		Assert.Equal(0.5f, Music.volume, 2);
+		Assert.Equal(0.25f, AudioListener.volume, 2);
 		Click("Screenshots Disabled");
 		Assert.True(Global.EnableScreenshot);
 		Click("Return");
@@ -50,10 +58,11 @@ public class OptionsTests : Game {
 		Assert.Equal("interim", Music.clip.name);
 		Assert.True(Music.isPlaying);
 		Click("Play");
-		Run("wait 0.5");
+		// Halfway through the 3 s fade, at half the music volume.
+		Run("wait 1.5");
 		Assert.True(Global.Fading);
-		Assert.InRange(Music.volume, 0.6f, 0.7f);
-		Run("wait 3.5");
+		Assert.InRange(Music.volume, 0.45f, 0.55f);
+		Run("wait 2.5");
 		Click("Continue");
 		Run("wait 6");
 		Assert.False(Global.Fading);

@@ -63,5 +63,11 @@ public class ScoreRuleTests : Game {
 		Assert.Equal(1, Global.MultiHitTop);
 		Assert.Equal(28 + 16 + 12 + 12 + 20, Global.Score);
 		Assert.Equal(3, Global.Count);
+
+		// A third hit of the same missile: multi-hit on the newest record alone (40), not again on
+		// the one already paid.
+		scores.DoScore(other, Blast("MeteoroidExplosion", 1, 8f, 1f));
+		Assert.Equal(1, Global.MultiHitTop);
+		Assert.Equal(88 + 8 + 12 + 12 + 24 + 40, Global.Score);
 	}
 }

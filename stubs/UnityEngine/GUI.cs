@@ -17,6 +17,14 @@ namespace UnityEngine {
 
 	public class GUISkin : Object { }
 
+	public enum EventType { Layout, Repaint }
+
+	// The event that the OnGUI pass under way handles.
+	public class Event {
+		public static readonly Event current = new Event();
+		public EventType type;
+	}
+
 	public class GUIStyleState {
 		public Texture2D background;
 	}
