@@ -61,7 +61,7 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     public void Start() {
         // DontDestroyOnLoad keeps the score, money and modifiers alive between the game and shop
         // scenes.
-        UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object)(object)this);
+        UnityEngine.Object.DontDestroyOnLoad(this);
         this._lstResource = new System.Collections.Generic.List<UnityEngine.GameObject>();
         this._lstActiveWorkers = new System.Collections.Generic.List<UnityEngine.GameObject>();
         this._lstAvailableWorkers = new System.Collections.Generic.List<UnityEngine.GameObject>();
@@ -77,7 +77,7 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     }
     public void Update() {
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.S)) {
-            UnityEngine.Application.CaptureScreenshot("screenshot_" + string.Format("{0:MMddyyHHmmss}", (object)System.DateTime.Now) + ".png");
+            UnityEngine.Application.CaptureScreenshot("screenshot_" + string.Format("{0:MMddyyHHmmss}", System.DateTime.Now) + ".png");
         }
     }
     /// <summary>
@@ -86,7 +86,7 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     /// </summary>
     public static GlobalAccessor Instance {
         get {
-            if ((UnityEngine.Object)GlobalAccessor._instance == (UnityEngine.Object)null) {
+            if (GlobalAccessor._instance == null) {
                 GlobalAccessor._instance = new UnityEngine.GameObject("_GlobalAccessor").AddComponent<GlobalAccessor>();
                 GlobalAccessor._instance.Start();
             }
@@ -121,15 +121,15 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     public void OnGUI() {
         UnityEngine.GUI.skin = UnityEngine.Resources.Load("MeteoroidSkin") as UnityEngine.GUISkin;
         // The {0,6:d6} format zero-pads to six digits, so 42 shows as 000042.
-        string text = string.Format("Count: {0,6:d6}", (object)GlobalAccessor.Instance.Count);
-        string text2 = string.Format("Score: {0,6:d6}", (object)GlobalAccessor.Instance.Score);
-        string text3 = string.Format("Materials: {0,6:d6}", (object)GlobalAccessor.Instance.Money);
-        UnityEngine.GUI.Box(new UnityEngine.Rect(10f, 1f, (float)(UnityEngine.Screen.width - 20), 24f), string.Empty);
+        string text = string.Format("Count: {0,6:d6}", GlobalAccessor.Instance.Count);
+        string text2 = string.Format("Score: {0,6:d6}", GlobalAccessor.Instance.Score);
+        string text3 = string.Format("Materials: {0,6:d6}", GlobalAccessor.Instance.Money);
+        UnityEngine.GUI.Box(new UnityEngine.Rect(10f, 1f, UnityEngine.Screen.width - 20, 24f), string.Empty);
         // The three labels are SCORE_FIELD_WIDTH (150) wide and centred as a row: -225, -75 and
         // +75 from mid-screen.
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 225), 3f, 150f, 20f), text);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - 75), 3f, 150f, 20f), text2);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 + 75), 3f, 150f, 20f), text3);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 225, 3f, 150f, 20f), text);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 75, 3f, 150f, 20f), text2);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 + 75, 3f, 150f, 20f), text3);
     }
     public void OnApplicationQuit() {
         // Clearing the instance on quit stops Instance from creating a new object during shutdown.
@@ -515,7 +515,7 @@ public class Interim : UnityEngine.MonoBehaviour {
         }
         // The shop price rises 25% of the base per stage, truncated to int. With base 100, stage 3
         // gives 100 + 75 = 175.
-        this._curCost = this._baseCost + (int)((float)((float)this._baseCost * ((float)GlobalAccessor.Instance.CurrentStage * 0.25f)));
+        this._curCost = this._baseCost + (int)(this._baseCost * (GlobalAccessor.Instance.CurrentStage * 0.25f));
         UnityEngine.Camera.mainCamera.GetComponent<ScreenFade>().SetScreenOverlayColor(new UnityEngine.Color(0f, 0f, 0f, 1f));
         UnityEngine.Camera.mainCamera.GetComponent<ScreenFade>().StartFade(new UnityEngine.Color(0f, 0f, 0f, 0f), 3f);
         this.StartCoroutine(this.LightStrobe());
@@ -566,40 +566,40 @@ public class Interim : UnityEngine.MonoBehaviour {
         }
         UnityEngine.GUI.skin = UnityEngine.Resources.Load("MeteoroidSkin") as UnityEngine.GUISkin;
         if (GlobalAccessor.Instance.CurrentStage == 0) {
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 4), 96f, (float)(this._buttonWidth + 8), 108f), string.Empty);
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 2), 98f, (float)(this._buttonWidth + 4), 104f), string.Empty);
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), 100f, (float)this._buttonWidth, 100f), "\nDestroying multiple meteoroids with a single missile offers higher returns.\n\nFiring near Resources is prohibited. You can only fire when your reticle is green.\n\nThe reticle turns red when missiles are reloading.\n");
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 4, 96f, this._buttonWidth + 8, 108f), string.Empty);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 2, 98f, this._buttonWidth + 4, 104f), string.Empty);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, 100f, this._buttonWidth, 100f), "\nDestroying multiple meteoroids with a single missile offers higher returns.\n\nFiring near Resources is prohibited. You can only fire when your reticle is green.\n\nThe reticle turns red when missiles are reloading.\n");
         } else if (GlobalAccessor.Instance.CurrentStage == 1) {
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 4), 96f, (float)(this._buttonWidth + 8), 108f), string.Empty);
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 2), 98f, (float)(this._buttonWidth + 4), 104f), string.Empty);
-            UnityEngine.GUI.Box(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), 100f, (float)this._buttonWidth, 100f), "\nResources and Workers are built stronger as waves progress\ndue to more available materials from destroyed Meteoroids!\n\nBuild Resources and Workers accordingly for the most protection.\n\nClicking on a Resource will send any available Workers to repair or attend it.");
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 4, 96f, this._buttonWidth + 8, 108f), string.Empty);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2 - 2, 98f, this._buttonWidth + 4, 104f), string.Empty);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, 100f, this._buttonWidth, 100f), "\nResources and Workers are built stronger as waves progress\ndue to more available materials from destroyed Meteoroids!\n\nBuild Resources and Workers accordingly for the most protection.\n\nClicking on a Resource will send any available Workers to repair or attend it.");
         }
         // This is a strict greater-than, so the player needs more than the price, not an equal
         // amount. Every purchase charges _curCost once per click.
         if (GlobalAccessor.Instance.Money > this._curCost) {
-            if (GlobalAccessor.Instance.AvailableWorkerList.Count > 0 && UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 0), (float)this._buttonWidth, (float)this._buttonHeight), "Purchase Worker to fix damaged Resources: " + this._curCost)) {
+            if (GlobalAccessor.Instance.AvailableWorkerList.Count > 0 && UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 0, this._buttonWidth, this._buttonHeight), "Purchase Worker to fix damaged Resources: " + this._curCost)) {
                 this.DoBuyWorker();
             }
-            if (this._resAvailable > 0 && UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 1), (float)this._buttonWidth, (float)this._buttonHeight), "Purchase Resource to upgrade: " + this._curCost)) {
+            if (this._resAvailable > 0 && UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 1, this._buttonWidth, this._buttonHeight), "Purchase Resource to upgrade: " + this._curCost)) {
                 this.DoBuyResource();
             }
             // The three upgrade buttons share the pool of mod credits. Each rebuilt resource adds
             // 2 credits and each upgrade uses 1.
             if (GlobalAccessor.Instance.ResourceModsAvailable > 0) {
-                if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 2), (float)this._buttonWidth, (float)this._buttonHeight), "Purchase Missile Speed Increase: " + this._curCost)) {
+                if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 2, this._buttonWidth, this._buttonHeight), "Purchase Missile Speed Increase: " + this._curCost)) {
                     this.DoBuySpeed();
                 }
-                if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 3), (float)this._buttonWidth, (float)this._buttonHeight), "Purchase Fire Rate Delay Reduction: " + this._curCost)) {
+                if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 3, this._buttonWidth, this._buttonHeight), "Purchase Fire Rate Delay Reduction: " + this._curCost)) {
                     this.DoBuyRate();
                 }
-                if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 4), (float)this._buttonWidth, (float)this._buttonHeight), "Purchase Missile Detonation Size Increase: " + this._curCost)) {
+                if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 4, this._buttonWidth, this._buttonHeight), "Purchase Missile Detonation Size Increase: " + this._curCost)) {
                     this.DoBuySize();
                 }
             }
         }
         // Continue is always shown, even while paused purchases are hidden. Each click queues
         // another DoNextStage.
-        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)(UnityEngine.Screen.width / 2 - this._buttonWidth / 2), (float)(UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 5), (float)this._buttonWidth, (float)this._buttonHeight), "Continue")) {
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - this._buttonWidth / 2, UnityEngine.Screen.height / 2 - this._buttonHeight / 2 + this._buttonHeight * 5, this._buttonWidth, this._buttonHeight), "Continue")) {
             UnityEngine.Camera.mainCamera.GetComponent<ScreenFade>().StartFade(new UnityEngine.Color(0f, 0f, 0f, 1f), 3f);
             this.Invoke("DoNextStage", 3f);
         }
@@ -619,14 +619,14 @@ public class Interim : UnityEngine.MonoBehaviour {
         // so with 3 candidates 0.3*2=0.6 rounds to index 1. The end indices are half as likely as
         // the middle ones. Callers only reach here when _resAvailable > 0, so the list is not
         // empty.
-        int num = list[UnityEngine.Mathf.RoundToInt(UnityEngine.Random.value * (float)(list.Count - 1))];
+        int num = list[UnityEngine.Mathf.RoundToInt(UnityEngine.Random.value * (list.Count - 1))];
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         GlobalAccessor.Instance.ResourceModsAvailable = GlobalAccessor.Instance.ResourceModsAvailable + 2;
         this._resAvailable--;
         // Rebuilt resource health scales with the stage: 100 * (stage * 0.5), so stage 2 gives 100
         // and stage 4 gives 200. At stage 0 this is zero.
-        this._resList[num].GetComponent<Resource>().Health = GlobalAccessor.Instance.ResourceMaxHealth * ((float)GlobalAccessor.Instance.CurrentStage * 0.5f);
-        this._resList[num].GetComponent<Resource>().MaxHealth = GlobalAccessor.Instance.ResourceMaxHealth * ((float)GlobalAccessor.Instance.CurrentStage * 0.5f);
+        this._resList[num].GetComponent<Resource>().Health = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
+        this._resList[num].GetComponent<Resource>().MaxHealth = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
         // The Rigidbody is added with every constraint frozen, so the resource gets collision
         // events without being moved by physics.
         this._resList[num].AddComponent("Rigidbody");
@@ -641,7 +641,7 @@ public class Interim : UnityEngine.MonoBehaviour {
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         // Multiplies the worker's current health by stage * 0.5. At stage 2 it is unchanged, at
         // stage 4 it doubles, and at stage 0 it becomes zero.
-        GlobalAccessor.Instance.AvailableWorkerList[0].GetComponent<WorkerController>().WorkerHealth *= (float)GlobalAccessor.Instance.CurrentStage * 0.5f;
+        GlobalAccessor.Instance.AvailableWorkerList[0].GetComponent<WorkerController>().WorkerHealth *= GlobalAccessor.Instance.CurrentStage * 0.5f;
         GlobalAccessor.Instance.AvailableWorkerList[0].GetComponent<WorkerController>().EnableWorker();
     }
     private void DoBuySpeed() {
@@ -667,12 +667,12 @@ public class Interim : UnityEngine.MonoBehaviour {
 }
 public class KeepAlive : UnityEngine.MonoBehaviour {
     private void Awake() {
-        UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object)(object)((UnityEngine.Component)this).gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
     }
     private void Update() {
         // Survives scene loads until the game-over scene is loaded, and then removes itself.
         if (UnityEngine.Application.loadedLevelName == "gameover_menu") {
-            UnityEngine.Object.Destroy((UnityEngine.Object)(object)((UnityEngine.Component)this).gameObject);
+            UnityEngine.Object.Destroy(this.gameObject);
         }
     }
 }
@@ -683,10 +683,10 @@ public class LaunchParticlesController : UnityEngine.MonoBehaviour {
         this._timer = 0f;
     }
     private void Update() {
-        ((UnityEngine.Component)this.transform.FindChild("Light")).light.intensity -= this._timer / 0.25f;
+        this.transform.FindChild("Light").light.intensity -= this._timer / 0.25f;
         // The object removes itself once its particle system stops playing.
-        if (!((UnityEngine.Component)this).particleSystem.isPlaying) {
-            UnityEngine.Object.Destroy((UnityEngine.Object)(object)((UnityEngine.Component)this).gameObject);
+        if (!this.particleSystem.isPlaying) {
+            UnityEngine.Object.Destroy(this.gameObject);
         }
         this._timer += UnityEngine.Time.deltaTime;
     }
@@ -705,7 +705,7 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
     public int _cycleModifier;
     public UnityEngine.LineRenderer _lr;
     private void Awake() {
-        this._transform = ((UnityEngine.Component)this).transform;
+        this._transform = this.transform;
         this._destroyed = false;
     }
     private void Start() {
@@ -718,7 +718,7 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
         this._initialDistance = UnityEngine.Vector3.Distance(this._transform.position, this._target);
         // Speed = base + stage + random * (stage + cycle). At stage 2, cycle 1, with base 5, this
         // ranges from 7 to 10.
-        this._speed = GlobalAccessor.Instance.MeteoroidBaseSpeed + (float)GlobalAccessor.Instance.CurrentStage + UnityEngine.Random.value * (float)(GlobalAccessor.Instance.CurrentStage + this._cycleModifier);
+        this._speed = GlobalAccessor.Instance.MeteoroidBaseSpeed + GlobalAccessor.Instance.CurrentStage + UnityEngine.Random.value * (GlobalAccessor.Instance.CurrentStage + this._cycleModifier);
         UnityEngine.GameObject gameObject = UnityEngine.GameObject.FindGameObjectWithTag("ScoreController");
         this._scoreObject = gameObject.GetComponent<ScoreController>();
     }
@@ -735,18 +735,18 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
         if (this._destroyed || collision.gameObject.CompareTag("Wall") || collision.gameObject.CompareTag("DisabledResource")) {
             return;
         }
-        UnityEngine.Transform transform = UnityEngine.Object.Instantiate((UnityEngine.Object)this.prefabDetonation, this._transform.position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
-        Detonate component = ((UnityEngine.Component)transform).GetComponent<Detonate>();
-        ((UnityEngine.Component)transform).tag = "MeteoroidExplosion";
+        UnityEngine.Transform transform = UnityEngine.Object.Instantiate(this.prefabDetonation, this._transform.position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
+        Detonate component = transform.GetComponent<Detonate>();
+        transform.tag = "MeteoroidExplosion";
         // The explosion size is the meteoroid's speed, with a floor of 8, which is
         // MIN_DETONATION_SIZE.
-        component.ExplosionSize = ((double)this._speed > 8.0) ? this._speed : 8f;
-        if (((UnityEngine.Component)collision.transform).CompareTag("PlayerExplosion") || ((UnityEngine.Component)collision.transform).CompareTag("MeteoroidExplosion")) {
+        component.ExplosionSize = (this._speed > 8f) ? this._speed : 8f;
+        if (collision.transform.CompareTag("PlayerExplosion") || collision.transform.CompareTag("MeteoroidExplosion")) {
             // Only chains that started from a player missile score. Each link raises OriginChain
             // by one.
-            if (((UnityEngine.Component)collision.transform).GetComponent<Detonate>().PlayerOrigin) {
+            if (collision.transform.GetComponent<Detonate>().PlayerOrigin) {
                 component.PlayerOrigin = true;
-                component.OriginChain = ((UnityEngine.Component)collision.transform).GetComponent<Detonate>().OriginChain + 1;
+                component.OriginChain = collision.transform.GetComponent<Detonate>().OriginChain + 1;
                 // This ratio is the remaining distance to the target over the initial distance,
                 // times 2. A hit at spawn gives 2 and a hit halfway gives 1.
                 component.DistanceModifier = UnityEngine.Vector3.Distance(this._transform.position, this._target) / this._initialDistance * 2f;
@@ -806,9 +806,9 @@ public class MeteoroidController : UnityEngine.MonoBehaviour {
         // then skipped until the next frame.
         for (int i = 0; i < this._meteoroidList.Count; i++) {
             UnityEngine.Transform transform = this._meteoroidList[i];
-            if (((UnityEngine.Component)transform).GetComponent<Meteoroid>().Destroyed) {
+            if (transform.GetComponent<Meteoroid>().Destroyed) {
                 this._meteoroidList.Remove(transform);
-                UnityEngine.Object.Destroy((UnityEngine.Object)(object)((UnityEngine.Component)transform).gameObject);
+                UnityEngine.Object.Destroy(transform.gameObject);
             }
         }
         // The stage ends when _curCycle exceeds CyclesPerStage, so with 2 per stage it runs 3
@@ -829,13 +829,13 @@ public class MeteoroidController : UnityEngine.MonoBehaviour {
             // At most one meteoroid spawns per frame until the cap is reached. The cap starts at
             // stage+1 and grows by one per cycle up to MeteoroidTotalMax.
             if (this._meteoroidList.Count < this.maxMeteoroids) {
-                UnityEngine.Transform transform2 = UnityEngine.Object.Instantiate((UnityEngine.Object)this.prefabMeteoroid, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
-                ((UnityEngine.Component)transform2).GetComponent<Meteoroid>().CycleModifier = this._curCycle;
+                UnityEngine.Transform transform2 = UnityEngine.Object.Instantiate(this.prefabMeteoroid, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
+                transform2.GetComponent<Meteoroid>().CycleModifier = this._curCycle;
                 this._meteoroidList.Add(transform2);
             }
             // The timer rolls over after CycleTime (60 s). Each new cycle raises the spawn cap and
             // passes its cycle number to new meteoroids as extra random speed.
-            if ((float)GlobalAccessor.Instance.CycleTime < this._cycleTimer) {
+            if (GlobalAccessor.Instance.CycleTime < this._cycleTimer) {
                 if (this.maxMeteoroids < GlobalAccessor.Instance.MeteoroidTotalMax) {
                     this.maxMeteoroids++;
                 }
