@@ -68,11 +68,11 @@ public class StartMenu : MonoBehaviour
 		GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "");
 		
 		
-		if (GUI.Button(new Rect(buttonBaseX, buttonBaseY - BUTTON_HEIGHT - 10.0f, 200.0f / 3.0f, BUTTON_HEIGHT), twitterButton))
+		if (GUI.Button(new Rect(buttonBaseX, buttonBaseY - BUTTON_HEIGHT - 10.0f, BUTTON_WIDTH / 3.0f, BUTTON_HEIGHT), twitterButton))
 		  Application.OpenURL( "https://twitter.com/etpgames" );
-		if (GUI.Button(new Rect(buttonBaseX + 200.0f / 3.0f, buttonBaseY - BUTTON_HEIGHT - 10.0f, 200.0f / 3.0f, BUTTON_HEIGHT), facebookButton))
+		if (GUI.Button(new Rect(buttonBaseX + BUTTON_WIDTH / 3.0f, buttonBaseY - BUTTON_HEIGHT - 10.0f, BUTTON_WIDTH / 3.0f, BUTTON_HEIGHT), facebookButton))
 		  Application.OpenURL( "http://www.facebook.com/pages/SYNETOR-Games/000000000000000" );
-		if (GUI.Button(new Rect(buttonBaseX + (200.0f / 3.0f)*2.0f, buttonBaseY - BUTTON_HEIGHT - 10.0f, 200.0f / 3.0f, BUTTON_HEIGHT), etpgamesButton))
+		if (GUI.Button(new Rect(buttonBaseX + (BUTTON_WIDTH / 3.0f)*2.0f, buttonBaseY - BUTTON_HEIGHT - 10.0f, BUTTON_WIDTH / 3.0f, BUTTON_HEIGHT), etpgamesButton))
 		  Application.OpenURL( "http://www.etpgames.example/" );
 		
 		// Its height uses buttonPos from the previous OnGUI pass, so the first pass draws a

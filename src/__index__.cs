@@ -127,9 +127,9 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
         UnityEngine.GUI.Box(new UnityEngine.Rect(10f, 1f, UnityEngine.Screen.width - 20, 24f), string.Empty);
         // The three labels are SCORE_FIELD_WIDTH (150) wide and centred as a row: -225, -75 and
         // +75 from mid-screen.
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 225, 3f, 150f, 20f), text);
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 75, 3f, 150f, 20f), text2);
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 + 75, 3f, 150f, 20f), text3);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 225, 3f, SCORE_FIELD_WIDTH, 20f), text);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 75, 3f, SCORE_FIELD_WIDTH, 20f), text2);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 + 75, 3f, SCORE_FIELD_WIDTH, 20f), text3);
     }
     public void OnApplicationQuit() {
         // Clearing the instance on quit stops Instance from creating a new object during shutdown.
@@ -648,20 +648,20 @@ public class Interim : UnityEngine.MonoBehaviour {
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         // Moves the speed modifier 20% of the way toward MAX_SPEED (4), so it approaches 4 but
         // never reaches it. From 1: 1 + 3*0.2 = 1.6, then 1.6 + 2.4*0.2 = 2.08.
-        GlobalAccessor.Instance.PlayerMissileSpeedModifier = GlobalAccessor.Instance.PlayerMissileSpeedModifier + (4f - GlobalAccessor.Instance.PlayerMissileSpeedModifier) * this._speedModStep;
+        GlobalAccessor.Instance.PlayerMissileSpeedModifier = GlobalAccessor.Instance.PlayerMissileSpeedModifier + (MAX_SPEED - GlobalAccessor.Instance.PlayerMissileSpeedModifier) * this._speedModStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
     private void DoBuySize() {
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         // Moves 10% toward MAX_SIZE (2.5). From 1: 1 + 1.5*0.1 = 1.15.
-        GlobalAccessor.Instance.PlayerDetSizeModifier = GlobalAccessor.Instance.PlayerDetSizeModifier + (2.5f - GlobalAccessor.Instance.PlayerDetSizeModifier) * this._sizeModIStep;
+        GlobalAccessor.Instance.PlayerDetSizeModifier = GlobalAccessor.Instance.PlayerDetSizeModifier + (MAX_SIZE - GlobalAccessor.Instance.PlayerDetSizeModifier) * this._sizeModIStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
     private void DoBuyRate() {
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         // Shrinks the delay modifier 15% of the way toward MIN_RATE (0.01), so it never goes below
         // 0.01. From 1: 1 - 0.99*0.15 = 0.8515.
-        GlobalAccessor.Instance.PlayerFireDelayModifier = GlobalAccessor.Instance.PlayerFireDelayModifier - (GlobalAccessor.Instance.PlayerFireDelayModifier - 0.01f) * this._rateModStep;
+        GlobalAccessor.Instance.PlayerFireDelayModifier = GlobalAccessor.Instance.PlayerFireDelayModifier - (GlobalAccessor.Instance.PlayerFireDelayModifier - MIN_RATE) * this._rateModStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
 }
@@ -683,7 +683,7 @@ public class LaunchParticlesController : UnityEngine.MonoBehaviour {
         this._timer = 0f;
     }
     private void Update() {
-        this.transform.FindChild("Light").light.intensity -= this._timer / 0.25f;
+        this.transform.FindChild("Light").light.intensity -= this._timer / LIVE_TIME;
         // The object removes itself once its particle system stops playing.
         if (!this.particleSystem.isPlaying) {
             UnityEngine.Object.Destroy(this.gameObject);
@@ -738,9 +738,8 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
         UnityEngine.Transform transform = UnityEngine.Object.Instantiate(this.prefabDetonation, this._transform.position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
         Detonate component = transform.GetComponent<Detonate>();
         transform.tag = "MeteoroidExplosion";
-        // The explosion size is the meteoroid's speed, with a floor of 8, which is
-        // MIN_DETONATION_SIZE.
-        component.ExplosionSize = (this._speed > 8f) ? this._speed : 8f;
+        // The explosion size is the meteoroid's speed, with a floor of MIN_DETONATION_SIZE.
+        component.ExplosionSize = (this._speed > MIN_DETONATION_SIZE) ? this._speed : MIN_DETONATION_SIZE;
         if (collision.transform.CompareTag("PlayerExplosion") || collision.transform.CompareTag("MeteoroidExplosion")) {
             // Only chains that started from a player missile score. Each link raises OriginChain
             // by one.
