@@ -68,11 +68,11 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
         // The primary resource is always at index 0, followed by the tagged resources.
         // FindGameObjectWithTag gives null if none is tagged, and that null would be added.
         this._lstResource.Add(UnityEngine.GameObject.FindGameObjectWithTag("PrimaryResource"));
-        foreach (UnityEngine.GameObject a in UnityEngine.GameObject.FindGameObjectsWithTag("Resource")) {
-            this._lstResource.Add(a);
+        foreach (UnityEngine.GameObject resource in UnityEngine.GameObject.FindGameObjectsWithTag("Resource")) {
+            this._lstResource.Add(resource);
         }
-        foreach (UnityEngine.GameObject h in UnityEngine.GameObject.FindGameObjectsWithTag("Worker")) {
-            this._lstActiveWorkers.Add(h);
+        foreach (UnityEngine.GameObject worker in UnityEngine.GameObject.FindGameObjectsWithTag("Worker")) {
+            this._lstActiveWorkers.Add(worker);
         }
     }
     public void Update() {
@@ -121,15 +121,15 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     public void OnGUI() {
         UnityEngine.GUI.skin = UnityEngine.Resources.Load("MeteoroidSkin") as UnityEngine.GUISkin;
         // The {0,6:d6} format zero-pads to six digits, so 42 shows as 000042.
-        string text = string.Format("Count: {0,6:d6}", GlobalAccessor.Instance.Count);
-        string text2 = string.Format("Score: {0,6:d6}", GlobalAccessor.Instance.Score);
-        string text3 = string.Format("Materials: {0,6:d6}", GlobalAccessor.Instance.Money);
+        string countText = string.Format("Count: {0,6:d6}", GlobalAccessor.Instance.Count);
+        string scoreText = string.Format("Score: {0,6:d6}", GlobalAccessor.Instance.Score);
+        string materialsText = string.Format("Materials: {0,6:d6}", GlobalAccessor.Instance.Money);
         UnityEngine.GUI.Box(new UnityEngine.Rect(10f, 1f, UnityEngine.Screen.width - 20, 24f), string.Empty);
         // The three labels are SCORE_FIELD_WIDTH (150) wide and centred as a row: -225, -75 and
         // +75 from mid-screen.
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 225, 3f, SCORE_FIELD_WIDTH, 20f), text);
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 75, 3f, SCORE_FIELD_WIDTH, 20f), text2);
-        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 + 75, 3f, SCORE_FIELD_WIDTH, 20f), text3);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 225, 3f, SCORE_FIELD_WIDTH, 20f), countText);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 - 75, 3f, SCORE_FIELD_WIDTH, 20f), scoreText);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(UnityEngine.Screen.width / 2 + 75, 3f, SCORE_FIELD_WIDTH, 20f), materialsText);
     }
     public void OnApplicationQuit() {
         // Clearing the instance on quit stops Instance from creating a new object during shutdown.
@@ -463,9 +463,9 @@ public class GlobalAccessor : UnityEngine.MonoBehaviour {
     /// Captures only when EnableScreenshot is set. The S key in Update captures regardless of the
     /// flag.
     /// </summary>
-    public void CaptureScreenshot(string text) {
+    public void CaptureScreenshot(string filename) {
         if (this._screenshotEnabled) {
-            UnityEngine.Application.CaptureScreenshot(text);
+            UnityEngine.Application.CaptureScreenshot(filename);
         }
     }
 }
@@ -540,8 +540,8 @@ public class Interim : UnityEngine.MonoBehaviour {
         if (UnityEngine.Physics.Raycast(this._ray, out this._hit, 1000f)) {
             this._hitCollider = this._hit.collider.gameObject;
             if ((this._hitCollider.CompareTag("Resource") || this._hitCollider.CompareTag("PrimaryResource")) && UnityEngine.Input.GetButtonDown("Fire1")) {
-                foreach (UnityEngine.GameObject g in GlobalAccessor.Instance.ActiveWorkerList) {
-                    g.GetComponent<WorkerController>().SetResourceIndexObject(this._hitCollider);
+                foreach (UnityEngine.GameObject worker in GlobalAccessor.Instance.ActiveWorkerList) {
+                    worker.GetComponent<WorkerController>().SetResourceIndexObject(this._hitCollider);
                 }
             }
         }
@@ -609,33 +609,33 @@ public class Interim : UnityEngine.MonoBehaviour {
         UnityEngine.Application.LoadLevel("game_standalone");
     }
     private void DoBuyResource() {
-        System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+        System.Collections.Generic.List<int> disabledIndices = new System.Collections.Generic.List<int>();
         for (int i = 0; i < this._resList.Count; i++) {
             if (this._resList[i].CompareTag("DisabledResource")) {
-                list.Add(i);
+                disabledIndices.Add(i);
             }
         }
         // Picks a random disabled resource. Random.value in [0,1] scaled by Count-1 and rounded,
         // so with 3 candidates 0.3*2=0.6 rounds to index 1. The end indices are half as likely as
         // the middle ones. Callers only reach here when _resAvailable > 0, so the list is not
         // empty.
-        int num = list[UnityEngine.Mathf.RoundToInt(UnityEngine.Random.value * (list.Count - 1))];
+        int index = disabledIndices[UnityEngine.Mathf.RoundToInt(UnityEngine.Random.value * (disabledIndices.Count - 1))];
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
         GlobalAccessor.Instance.ResourceModsAvailable = GlobalAccessor.Instance.ResourceModsAvailable + 2;
         this._resAvailable--;
         // Rebuilt resource health scales with the stage: 100 * (stage * 0.5), so stage 2 gives 100
         // and stage 4 gives 200. At stage 0 this is zero.
-        this._resList[num].GetComponent<Resource>().Health = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
-        this._resList[num].GetComponent<Resource>().MaxHealth = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
+        this._resList[index].GetComponent<Resource>().Health = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
+        this._resList[index].GetComponent<Resource>().MaxHealth = GlobalAccessor.Instance.ResourceMaxHealth * (GlobalAccessor.Instance.CurrentStage * 0.5f);
         // The Rigidbody is added with every constraint frozen, so the resource gets collision
         // events without being moved by physics.
-        this._resList[num].AddComponent("Rigidbody");
-        this._resList[num].rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
-        this._resList[num].renderer.enabled = true;
-        this._resList[num].collider.enabled = true;
+        this._resList[index].AddComponent("Rigidbody");
+        this._resList[index].rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
+        this._resList[index].renderer.enabled = true;
+        this._resList[index].collider.enabled = true;
         // Retagging to "Resource" is what makes the resource clickable in Update and collidable
         // for meteoroids, which skip "DisabledResource".
-        this._resList[num].tag = "Resource";
+        this._resList[index].tag = "Resource";
     }
     private void DoBuyWorker() {
         GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
@@ -719,8 +719,7 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
         // Speed = base + stage + random * (stage + cycle). At stage 2, cycle 1, with base 5, this
         // ranges from 7 to 10.
         this._speed = GlobalAccessor.Instance.MeteoroidBaseSpeed + GlobalAccessor.Instance.CurrentStage + UnityEngine.Random.value * (GlobalAccessor.Instance.CurrentStage + this._cycleModifier);
-        UnityEngine.GameObject gameObject = UnityEngine.GameObject.FindGameObjectWithTag("ScoreController");
-        this._scoreObject = gameObject.GetComponent<ScoreController>();
+        this._scoreObject = UnityEngine.GameObject.FindGameObjectWithTag("ScoreController").GetComponent<ScoreController>();
     }
     private void Update() {
         if (this._destroyed) {
@@ -735,21 +734,21 @@ public class Meteoroid : UnityEngine.MonoBehaviour {
         if (this._destroyed || collision.gameObject.CompareTag("Wall") || collision.gameObject.CompareTag("DisabledResource")) {
             return;
         }
-        UnityEngine.Transform transform = UnityEngine.Object.Instantiate(this.prefabDetonation, this._transform.position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
-        Detonate component = transform.GetComponent<Detonate>();
-        transform.tag = "MeteoroidExplosion";
+        UnityEngine.Transform detonation = UnityEngine.Object.Instantiate(this.prefabDetonation, this._transform.position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
+        Detonate detonate = detonation.GetComponent<Detonate>();
+        detonation.tag = "MeteoroidExplosion";
         // The explosion size is the meteoroid's speed, with a floor of MIN_DETONATION_SIZE.
-        component.ExplosionSize = (this._speed > MIN_DETONATION_SIZE) ? this._speed : MIN_DETONATION_SIZE;
+        detonate.ExplosionSize = (this._speed > MIN_DETONATION_SIZE) ? this._speed : MIN_DETONATION_SIZE;
         if (collision.transform.CompareTag("PlayerExplosion") || collision.transform.CompareTag("MeteoroidExplosion")) {
             // Only chains that started from a player missile score. Each link raises OriginChain
             // by one.
             if (collision.transform.GetComponent<Detonate>().PlayerOrigin) {
-                component.PlayerOrigin = true;
-                component.OriginChain = collision.transform.GetComponent<Detonate>().OriginChain + 1;
+                detonate.PlayerOrigin = true;
+                detonate.OriginChain = collision.transform.GetComponent<Detonate>().OriginChain + 1;
                 // This ratio is the remaining distance to the target over the initial distance,
                 // times 2. A hit at spawn gives 2 and a hit halfway gives 1.
-                component.DistanceModifier = UnityEngine.Vector3.Distance(this._transform.position, this._target) / this._initialDistance * 2f;
-                this._scoreObject.DoScore(collision.transform, transform);
+                detonate.DistanceModifier = UnityEngine.Vector3.Distance(this._transform.position, this._target) / this._initialDistance * 2f;
+                this._scoreObject.DoScore(collision.transform, detonation);
             }
         }
         // The flag is set instead of destroying the object. MeteoroidController removes and
@@ -804,10 +803,10 @@ public class MeteoroidController : UnityEngine.MonoBehaviour {
         // Calling Remove inside the forward loop shifts the next element into slot i, which is
         // then skipped until the next frame.
         for (int i = 0; i < this._meteoroidList.Count; i++) {
-            UnityEngine.Transform transform = this._meteoroidList[i];
-            if (transform.GetComponent<Meteoroid>().Destroyed) {
-                this._meteoroidList.Remove(transform);
-                UnityEngine.Object.Destroy(transform.gameObject);
+            UnityEngine.Transform meteoroid = this._meteoroidList[i];
+            if (meteoroid.GetComponent<Meteoroid>().Destroyed) {
+                this._meteoroidList.Remove(meteoroid);
+                UnityEngine.Object.Destroy(meteoroid.gameObject);
             }
         }
         // The stage ends when _curCycle exceeds CyclesPerStage, so with 2 per stage it runs 3
@@ -828,9 +827,9 @@ public class MeteoroidController : UnityEngine.MonoBehaviour {
             // At most one meteoroid spawns per frame until the cap is reached. The cap starts at
             // stage+1 and grows by one per cycle up to MeteoroidTotalMax.
             if (this._meteoroidList.Count < this.maxMeteoroids) {
-                UnityEngine.Transform transform2 = UnityEngine.Object.Instantiate(this.prefabMeteoroid, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
-                transform2.GetComponent<Meteoroid>().CycleModifier = this._curCycle;
-                this._meteoroidList.Add(transform2);
+                UnityEngine.Transform newMeteoroid = UnityEngine.Object.Instantiate(this.prefabMeteoroid, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
+                newMeteoroid.GetComponent<Meteoroid>().CycleModifier = this._curCycle;
+                this._meteoroidList.Add(newMeteoroid);
             }
             // The timer rolls over after CycleTime (60 s). Each new cycle raises the spawn cap and
             // passes its cycle number to new meteoroids as extra random speed.
