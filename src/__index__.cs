@@ -521,7 +521,7 @@ public class Interim : UnityEngine.MonoBehaviour {
         this.StartCoroutine(this.LightStrobe());
     }
     private void Update() {
-        this._waveTimerCur = this._waveTimerCur + UnityEngine.Time.deltaTime;
+        this._waveTimerCur += UnityEngine.Time.deltaTime;
         // This test stays true every frame after the trigger time, so the fade and the invoke are
         // issued again each frame until the fade sets Fading.
         if (this._waveTimerCur > this._waveTimerTrigger && !GlobalAccessor.Instance.Fading) {
@@ -620,8 +620,8 @@ public class Interim : UnityEngine.MonoBehaviour {
         // the middle ones. Callers only reach here when _resAvailable > 0, so the list is not
         // empty.
         int index = disabledIndices[UnityEngine.Mathf.RoundToInt(UnityEngine.Random.value * (disabledIndices.Count - 1))];
-        GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
-        GlobalAccessor.Instance.ResourceModsAvailable = GlobalAccessor.Instance.ResourceModsAvailable + 2;
+        GlobalAccessor.Instance.Money -= this._curCost;
+        GlobalAccessor.Instance.ResourceModsAvailable += 2;
         this._resAvailable--;
         // Rebuilt resource health scales with the stage: 100 * (stage * 0.5), so stage 2 gives 100
         // and stage 4 gives 200. At stage 0 this is zero.
@@ -638,30 +638,30 @@ public class Interim : UnityEngine.MonoBehaviour {
         this._resList[index].tag = "Resource";
     }
     private void DoBuyWorker() {
-        GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
+        GlobalAccessor.Instance.Money -= this._curCost;
         // Multiplies the worker's current health by stage * 0.5. At stage 2 it is unchanged, at
         // stage 4 it doubles, and at stage 0 it becomes zero.
         GlobalAccessor.Instance.AvailableWorkerList[0].GetComponent<WorkerController>().WorkerHealth *= GlobalAccessor.Instance.CurrentStage * 0.5f;
         GlobalAccessor.Instance.AvailableWorkerList[0].GetComponent<WorkerController>().EnableWorker();
     }
     private void DoBuySpeed() {
-        GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
+        GlobalAccessor.Instance.Money -= this._curCost;
         // Moves the speed modifier 20% of the way toward MAX_SPEED (4), so it approaches 4 but
         // never reaches it. From 1: 1 + 3*0.2 = 1.6, then 1.6 + 2.4*0.2 = 2.08.
-        GlobalAccessor.Instance.PlayerMissileSpeedModifier = GlobalAccessor.Instance.PlayerMissileSpeedModifier + (MAX_SPEED - GlobalAccessor.Instance.PlayerMissileSpeedModifier) * this._speedModStep;
+        GlobalAccessor.Instance.PlayerMissileSpeedModifier += (MAX_SPEED - GlobalAccessor.Instance.PlayerMissileSpeedModifier) * this._speedModStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
     private void DoBuySize() {
-        GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
+        GlobalAccessor.Instance.Money -= this._curCost;
         // Moves 10% toward MAX_SIZE (2.5). From 1: 1 + 1.5*0.1 = 1.15.
-        GlobalAccessor.Instance.PlayerDetSizeModifier = GlobalAccessor.Instance.PlayerDetSizeModifier + (MAX_SIZE - GlobalAccessor.Instance.PlayerDetSizeModifier) * this._sizeModIStep;
+        GlobalAccessor.Instance.PlayerDetSizeModifier += (MAX_SIZE - GlobalAccessor.Instance.PlayerDetSizeModifier) * this._sizeModIStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
     private void DoBuyRate() {
-        GlobalAccessor.Instance.Money = GlobalAccessor.Instance.Money - this._curCost;
+        GlobalAccessor.Instance.Money -= this._curCost;
         // Shrinks the delay modifier 15% of the way toward MIN_RATE (0.01), so it never goes below
         // 0.01. From 1: 1 - 0.99*0.15 = 0.8515.
-        GlobalAccessor.Instance.PlayerFireDelayModifier = GlobalAccessor.Instance.PlayerFireDelayModifier - (GlobalAccessor.Instance.PlayerFireDelayModifier - MIN_RATE) * this._rateModStep;
+        GlobalAccessor.Instance.PlayerFireDelayModifier -= (GlobalAccessor.Instance.PlayerFireDelayModifier - MIN_RATE) * this._rateModStep;
         GlobalAccessor.Instance.ResourceModsAvailable--;
     }
 }
